@@ -386,6 +386,7 @@ public class GameLogicFly : MonoBehaviour
             }
             else
             {
+                Statistics.Died();
                 if (lifes > 0)
                 {
                     jetpack.Revive();
@@ -438,6 +439,7 @@ public class GameLogicFly : MonoBehaviour
         // Finishing a goal ends the run, removes all dynamic objects and moves to the next goal,
         // which is saved before the lookup.
         State = GameState.Ended;
+        currentHero.Stop();
         ClearLevel();
 
         GameUI.instance.ShowMissionComplete();
