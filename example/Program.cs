@@ -69,7 +69,9 @@ public static class Program
                     if (t.name == words[1])
                     {
                         found = true;
-                        Console.WriteLine("  " + t.name + " at " + t.position + (t.gameObject.activeInHierarchy ? ", active" : ", inactive"));
+                        BoxCollider2D box = t.GetComponent<BoxCollider2D>();
+                        Console.WriteLine("  " + t.name + " at " + t.position + (t.gameObject.activeInHierarchy ? ", active" : ", inactive")
+                            + (box != null ? ", collider " + box.center + " size " + box.size : ""));
                     }
                 }
                 if (!found)

@@ -260,7 +260,7 @@ public static class Scenes
     {
         // Made a prefab again below, with its children.
         GameObject root = Obstacle("ClawMachine", 1, 3, false);
-        GameObject go = Make("Claw", 0, 0, root.transform, "Destroyable");
+        GameObject go = Make("Claw", 0, -1, root.transform, "Destroyable");
         Box(go, 1, 1, true);
         Claw claw = go.AddComponent<Claw>();
         claw.hp = 10;
@@ -371,7 +371,9 @@ public static class Scenes
             Animation("jump", Ferr2D_LoopMode.Once, "fly", 2, 3),
             Animation("land", Ferr2D_LoopMode.Once, "", 4, 5)
         };
-        character.AddComponent<Toss>().visual = visual;
+        Toss toss = character.AddComponent<Toss>();
+        toss.visual = visual;
+        toss.swipeToJump = true;
 
         GameObject weed = Make("Tumbleweed", 0, 0);
         weed.AddComponent<Rigidbody>();

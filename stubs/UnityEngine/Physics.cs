@@ -158,16 +158,15 @@ namespace UnityEngine
             var now = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
             foreach (Rigidbody2D rb in Object.FindObjectsOfType<Rigidbody2D>())
             {
-                if (rb.sleeping)
+                if (!rb.sleeping)
                 {
-                    continue;
+                    if (!rb.isKinematic)
+                    {
+                        rb.velocity += (Vector2.up * (gravity * rb.gravityScale) + rb.force / rb.mass) * dt;
+                    }
+                    rb.force = Vector2.zero;
+                    rb.transform.position += (Vector3)(rb.velocity * dt);
                 }
-                if (!rb.isKinematic)
-                {
-                    rb.velocity += (Vector2.up * (gravity * rb.gravityScale) + rb.force / rb.mass) * dt;
-                }
-                rb.force = Vector2.zero;
-                rb.transform.position += (Vector3)(rb.velocity * dt);
                 if (rb.isKinematic)
                 {
                     continue;
