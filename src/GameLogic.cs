@@ -120,6 +120,8 @@ public class GameLogic : MonoBehaviour
             SocialPlatformActivated = true;
         }
 
+        // The time outside Started is counted from here, not from the start of the game.
+        pauseTime = Time.time;
         this.State = GameState.Loaded;
         this.nextStalaktiteSpawn = Time.time + 3.0f;
 		this.nextCoinWaveSpawn = Time.time + 5.0f;

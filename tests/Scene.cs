@@ -1,7 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Reflection.Emit;
 using System.Runtime.CompilerServices;
+using Achievements;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -20,12 +23,14 @@ public static class Scene
         string path = Path.Combine(Path.GetTempPath(), "tests-playerprefs-" + Environment.ProcessId + ".txt");
         File.Delete(path);
         Environment.SetEnvironmentVariable("PLAYERPREFS", path);
+        AppDomain.CurrentDomain.ProcessExit += (sender, e) => File.Delete(path);
     }
 
     public static void Load(string level)
     {
         Scenes.Register();
         Engine.quit = false;
+        Input.Hold("Fire1", false);
         Engine.LoadLevel(level);
     }
 
@@ -51,4 +56,34 @@ public static class Scene
     public static string Text(string label) { return Get<UILabel>(label).text; }
 
     public static int Count(string name) { return Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }
+
+    public static void Near(Vector3 expected, Vector3 actual, float within = 0.05f)
+    {
+        Assert.True((expected - actual).magnitude < within, "expected " + expected + ", was " + actual);
+    }
+
+    /// <summary>As a new start of the game: statistics read again, achievement lists rebuilt from them.</summary>
+    public static void NextStart()
+    {
+        Statistics.Load();
+        // The runtime runs a static constructor once; here it is run again as a plain method.
+        RuntimeHelpers.RunClassConstructor(typeof(AchievementSystem).TypeHandle);
+        var rerun = new DynamicMethod("cctor", null, Type.EmptyTypes, typeof(AchievementSystem), true);
+        ILGenerator il = rerun.GetILGenerator();
+        il.Emit(OpCodes.Call, typeof(AchievementSystem).TypeInitializer);
+        il.Emit(OpCodes.Ret);
+        rerun.Invoke(null, null);
+    }
+
+    /// <summary>As a first start: zeroed statistics saved, then read again.</summary>
+    public static void FreshStart()
+    {
+        Statistics.Reset();
+        NextStart();
+    }
+
+    public static T Private<T>(Type type, string field)
+    {
+        return (T)type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+    }
 }

@@ -6,8 +6,7 @@ namespace Boomlagoon.JSON
 {
 	public class JsonObject
 	{
-		// Numbers are kept as long (or double when not whole), strings as string, true/false as
-		// bool, null as null, and nested objects or arrays as JsonElement.
+		// Whole numbers are kept as long, strings as string, anything else as null.
 		readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
 		/// <summary>The object in text, or null when text is not a JSON object.</summary>
@@ -35,46 +34,24 @@ namespace Boomlagoon.JSON
 
 		static object ToValue(JsonElement element)
 		{
-			switch (element.ValueKind)
-			{
-				case JsonValueKind.Number:
-					long whole;
-					if (element.TryGetInt64(out whole))
-						return whole;
-					return element.GetDouble();
-				case JsonValueKind.String:
-					return element.GetString();
-				case JsonValueKind.True:
-					return true;
-				case JsonValueKind.False:
-					return false;
-				case JsonValueKind.Null:
-					return null;
-				default:
-					return element.Clone();
-			}
+			long whole;
+			if (element.ValueKind == JsonValueKind.Number && element.TryGetInt64(out whole))
+				return whole;
+			return element.ValueKind == JsonValueKind.String ? element.GetString() : null;
 		}
 
-		/// <summary>The number under key, or 0 when it is missing or not a number.</summary>
+		/// <summary>The whole number under key, or 0 when there is none.</summary>
 		public long GetLong(string key)
 		{
 			object value;
-			if (!values.TryGetValue(key, out value))
-				return 0;
-			if (value is long)
-				return (long)value;
-			if (value is double)
-				return (long)(double)value;
-			return 0;
+			return values.TryGetValue(key, out value) && value is long ? (long)value : 0;
 		}
 
 		/// <summary>The string under key, or null when it is missing or not a string.</summary>
 		public string GetString(string key)
 		{
 			object value;
-			if (!values.TryGetValue(key, out value))
-				return null;
-			return value as string;
+			return values.TryGetValue(key, out value) ? value as string : null;
 		}
 
 		public void Add(string key, long value)
