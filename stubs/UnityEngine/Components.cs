@@ -42,7 +42,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public Vector3 size = Vector3.one;
-        public bool enabled = true;
         public int sortingOrder;
         public string sortingLayerName = "Default";
 
@@ -65,33 +64,19 @@ namespace UnityEngine
 
         /// <summary>The last clip played; nothing is heard.</summary>
         public AudioClip played { get; private set; }
-        public bool isPlaying { get; private set; }
 
-        public void Play()
-        {
-            played = clip;
-            isPlaying = clip != null;
-        }
+        public void Play() { played = clip; }
 
-        public void Stop() { isPlaying = false; }
+        public void Stop() { }
 
         public void PlayOneShot(AudioClip oneShot) { played = oneShot; }
     }
 
     public class Animation : Behaviour
     {
-        public string clip = "";
+        public void Play() { }
 
-        /// <summary>The last animation played.</summary>
-        public string played { get; private set; }
-
-        public bool Play() { return Play(clip); }
-
-        public bool Play(string animation)
-        {
-            played = animation;
-            return true;
-        }
+        public void Play(string animation) { }
     }
 
     public class ParticleSystem : Component

@@ -109,7 +109,7 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        public const float gravity = -9.81f;
+        const float gravity = -9.81f;
         static readonly HashSet<KeyValuePair<Collider2D, Collider2D>> touching = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
         static readonly HashSet<KeyValuePair<int, int>> ignoredLayers = new HashSet<KeyValuePair<int, int>>();
 
@@ -149,7 +149,7 @@ namespace UnityEngine
             float dt = Time.fixedDeltaTime;
             foreach (Rigidbody rb in Object.FindObjectsOfType<Rigidbody>())
             {
-                rb.velocity += (Vector3.up * Physics2D.gravity + rb.force / rb.mass) * dt;
+                rb.velocity += (Vector3.up * gravity + rb.force / rb.mass) * dt;
                 rb.force = Vector3.zero;
                 rb.transform.position += rb.velocity * dt;
             }
