@@ -15,6 +15,12 @@ public class GiveTransform : DynamicObject
         {
             return;
         }
+        // A dead jetpack keeps sliding; switching it off would drop its death coroutine.
+        var jetpack = edge.GetComponent<JetPack>();
+        if (jetpack != null && jetpack.dead)
+        {
+            return;
+        }
 
         The.heroChanger.SetCurrentHero(heroType);
         Statistics.TransformCollected();

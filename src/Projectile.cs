@@ -1,13 +1,19 @@
 using UnityEngine;
 
 /// <summary>
-/// Flies along direction and damages the first ObjectWithHp it meets, then is destroyed.
+/// Flies along direction and damages the first ObjectWithHp it meets, then is destroyed; a shot that
+/// meets nothing is destroyed after 3 seconds.
 /// </summary>
 public class Projectile : MonoBehaviour
 {
     public Vector3 direction = Vector3.right;
     public float speed;
     public int damage;
+
+    void Start()
+    {
+        Destroy(gameObject, 3);
+    }
 
     void Update()
     {

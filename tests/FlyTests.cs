@@ -269,6 +269,20 @@ public class FlyTests
     }
 
     [Fact]
+    public void ADeadJetPackSlidesThroughATransformBoosterAndStillRevives()
+    {
+        Run();
+        Put(Rock, 1.5f, 1);
+        Scene.Frames(20);
+        Assert.True(jetpack.dead);
+        Put(fly.boostersPrefabs[1], 1, 0);
+        Scene.Frames(180);
+        Assert.Equal(HeroType.JetPack, The.heroChanger.heroType);
+        Assert.Equal(GameState.Started, fly.state);
+        Assert.Equal("Lifes: 2", Scene.Text("Lifes"));
+    }
+
+    [Fact]
     public void CrashIsIgnoredBeforeTheRunAndWithNoLifeLeftReloads()
     {
         Scene.Load("GameScene");
