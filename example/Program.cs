@@ -1,11 +1,12 @@
 using System;
 using System.Globalization;
+using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
 /// <summary>
 /// Starts a scene, then reads commands, one a line: frames N, press NAME, release NAME, mouse X Y,
-/// send OBJECT MESSAGE, show, show OBJECT.
+/// send OBJECT MESSAGE, set OBJECT FIELD VALUE, move OBJECT X Y, show, show OBJECT.
 /// </summary>
 public static class Program
 {
@@ -56,6 +57,36 @@ public static class Program
                     target.SendMessage(words[2]);
                 }
                 break;
+            case "set/4":
+                // What the Inspector does: a public bool, int or float field of the object's scripts.
+                GameObject owner = GameObject.Find(words[1]);
+                bool set = false;
+                foreach (MonoBehaviour script in owner == null ? new MonoBehaviour[0] : owner.GetComponents<MonoBehaviour>())
+                {
+                    FieldInfo field = script.GetType().GetField(words[2]);
+                    if (field != null && (field.FieldType == typeof(bool) || field.FieldType == typeof(int) || field.FieldType == typeof(float)))
+                    {
+                        field.SetValue(script, Convert.ChangeType(words[3], field.FieldType, CultureInfo.InvariantCulture));
+                        set = true;
+                    }
+                }
+                if (!set)
+                {
+                    Console.WriteLine(owner == null ? "no active object " + words[1] : "no bool, int or float field " + words[2] + " on " + words[1]);
+                }
+                break;
+            case "move/4":
+                // What an animation clip does: the object's local position.
+                GameObject moved = GameObject.Find(words[1]);
+                if (moved == null)
+                {
+                    Console.WriteLine("no active object " + words[1]);
+                }
+                else
+                {
+                    moved.transform.localPosition = new Vector3(float.Parse(words[2], CultureInfo.InvariantCulture), float.Parse(words[3], CultureInfo.InvariantCulture), moved.transform.localPosition.z);
+                }
+                break;
             case "show/1":
                 foreach (UILabel label in Object.FindObjectsOfType<UILabel>())
                 {
@@ -80,7 +111,7 @@ public static class Program
                 }
                 break;
             default:
-                Console.WriteLine("commands: frames N | press NAME | release NAME | mouse X Y | send OBJECT MESSAGE | show [OBJECT]");
+                Console.WriteLine("commands: frames N | press NAME | release NAME | mouse X Y | send OBJECT MESSAGE | set OBJECT FIELD VALUE | move OBJECT X Y | show [OBJECT]");
                 break;
         }
     }

@@ -128,6 +128,8 @@ public static class Scenes
         GameLogicFly fly = logic.AddComponent<GameLogicFly>();
         fly.music = new AudioClip("music");
         fly.collectAudio = Clips("coin1", "coin2", "coin3");
+        // The first obstacle spawns at distance 20, when only the first of each list is unlocked.
+        fly.obstacleIteration = 20;
         fly.Tiles = new List<Tile>();
         for (int i = 0; i < 3; i++)
         {
@@ -308,12 +310,14 @@ public static class Scenes
         GameLogic cave = logic.AddComponent<GameLogic>();
         cave.collectAudio = Clips("coin1", "coin2", "coin3");
         cave.Tiles = new List<GameObject>();
+        // Wide enough that the walls cover the view and the spawn point, and a coin line reaches the
+        // bird before its tile wraps.
         for (int i = 0; i < 3; i++)
         {
-            GameObject tile = Make("CaveTile" + i, i * 10, 0);
+            GameObject tile = Make("CaveTile" + i, i * 17, 0);
             foreach (GameObject wall in new[] { Make("cave-wallShadowUP", 0, 4.5f, tile.transform), Make("cave-floor", 0, -4.5f, tile.transform) })
             {
-                Box(Art(wall, 10, 1), 10, 1, true);
+                Box(Art(wall, 17, 1), 17, 1, true);
                 wall.AddComponent<KillsHero>();
             }
             cave.Tiles.Add(tile);
@@ -357,8 +361,8 @@ public static class Scenes
         Art(ground, 16, 1);
         FerrDotAnim dots = ground.AddComponent<FerrDotAnim>();
         dots.syncChildren = true;
-        dots.dot1 = 1;
-        dots.dot2 = 3;
+        dots.dot1 = 0;
+        dots.dot2 = 1;
         ground.AddComponent<ProceduralInsert>().terrain = terrain;
 
         GameObject character = Make("Toss", 0, 3);

@@ -42,8 +42,8 @@ public class CaveTests
         Flap(1);
         Assert.Equal(x - 3 * 51 * 0.02f, tiles[1].position.x, 0.01);
         Flap(6);
-        Assert.Equal(tiles[2].position.x + 10, tiles[0].position.x, 0.01);
-        Assert.Equal(tiles[1].position.x + 10, tiles[2].position.x, 0.01);
+        Assert.Equal(tiles[2].position.x + 17, tiles[0].position.x, 0.01);
+        Assert.Equal(tiles[1].position.x + 17, tiles[2].position.x, 0.01);
         Scene.Tap("Escape");
         Assert.True(Engine.quit);
     }

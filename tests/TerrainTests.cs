@@ -25,7 +25,7 @@ public class TerrainTests
         Scene.Near(new Vector3(0.5f, 0.5f, 0), box.center);
         Scene.Near(new Vector3(17, 1, 0), box.size);
         Scene.Get<FerrDotAnim>("Terrain").UpdateFromAnimation = true;
-        Scene.Find("Vert0").transform.localPosition = new Vector3(-4, 3, 0);
+        Scene.Find("Vert1").transform.localPosition = new Vector3(-4, 3, 0);
         Scene.Frames(1);
         Scene.Near(new Vector3(-4, 3, 0), path.pathVerts[1]);
     }
