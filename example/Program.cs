@@ -47,21 +47,21 @@ public static class Program
                 Input.mousePosition = new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0);
                 break;
             case "send/3":
-                GameObject target = GameObject.Find(words[1]);
-                if (target == null)
-                {
-                    Console.WriteLine("no active object " + words[1]);
-                }
-                else
+                GameObject target = Active(words[1]);
+                if (target != null)
                 {
                     target.SendMessage(words[2]);
                 }
                 break;
             case "set/4":
                 // What the Inspector does: a public bool, int or float field of the object's scripts.
-                GameObject owner = GameObject.Find(words[1]);
+                GameObject owner = Active(words[1]);
+                if (owner == null)
+                {
+                    break;
+                }
                 bool set = false;
-                foreach (MonoBehaviour script in owner == null ? new MonoBehaviour[0] : owner.GetComponents<MonoBehaviour>())
+                foreach (MonoBehaviour script in owner.GetComponents<MonoBehaviour>())
                 {
                     FieldInfo field = script.GetType().GetField(words[2]);
                     if (field != null && (field.FieldType == typeof(bool) || field.FieldType == typeof(int) || field.FieldType == typeof(float)))
@@ -72,17 +72,13 @@ public static class Program
                 }
                 if (!set)
                 {
-                    Console.WriteLine(owner == null ? "no active object " + words[1] : "no bool, int or float field " + words[2] + " on " + words[1]);
+                    Console.WriteLine("no bool, int or float field " + words[2] + " on " + words[1]);
                 }
                 break;
             case "move/4":
                 // What an animation clip does: the object's local position.
-                GameObject moved = GameObject.Find(words[1]);
-                if (moved == null)
-                {
-                    Console.WriteLine("no active object " + words[1]);
-                }
-                else
+                GameObject moved = Active(words[1]);
+                if (moved != null)
                 {
                     moved.transform.localPosition = new Vector3(float.Parse(words[2], CultureInfo.InvariantCulture), float.Parse(words[3], CultureInfo.InvariantCulture), moved.transform.localPosition.z);
                 }
@@ -114,5 +110,16 @@ public static class Program
                 Console.WriteLine("commands: frames N | press NAME | release NAME | mouse X Y | send OBJECT MESSAGE | set OBJECT FIELD VALUE | move OBJECT X Y | show [OBJECT]");
                 break;
         }
+    }
+
+    /// <summary>The active object of that name, or null after saying there is none.</summary>
+    static GameObject Active(string name)
+    {
+        GameObject go = GameObject.Find(name);
+        if (go == null)
+        {
+            Console.WriteLine("no active object " + name);
+        }
+        return go;
     }
 }
