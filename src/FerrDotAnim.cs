@@ -54,6 +54,8 @@ public class FerrDotAnim : MonoBehaviour,Ferr2D_IPath {
 			if(child == null)
 				Debug.Log ("Null gameobject!");
 		}
+		// Deleted children are dropped, so the list is refilled below with new ones.
+		dotsForAnimation.RemoveAll(child => child == null);
 		
 		int targetChildren = path.pathVerts.Count;
 		if(dotsForAnimation.Count > targetChildren){

@@ -14,6 +14,11 @@ public abstract class Hero : MonoBehaviour
     public GameObject shield;
 
     /// <summary>
+    /// Number of SetImmunity calls; tells the latest immunity timer from earlier ones.
+    /// </summary>
+    private int immunityCalls;
+
+    /// <summary>
     /// скорость
     /// </summary>
     public abstract float Speed { get; set; }
@@ -56,15 +61,17 @@ public abstract class Hero : MonoBehaviour
     public void SetImmunity(float time)
     {
         Immortal = true;
-        // Overlapping calls each start a coroutine, and the first one to end clears immunity
-        // early.
-        StartCoroutine(ImmunityExpired(time));
+        // Overlapping calls each start a coroutine; only the latest call's one clears immunity.
+        StartCoroutine(ImmunityExpired(time, ++immunityCalls));
     }
 
-    private IEnumerator ImmunityExpired(float time)
+    private IEnumerator ImmunityExpired(float time, int call)
     {
         yield return new WaitForSeconds(time);
-        Immortal = false;
+        if (call == immunityCalls)
+        {
+            Immortal = false;
+        }
     }
 
     public virtual void Reset()

@@ -9,9 +9,9 @@ public class TumbleweedMotion : MonoBehaviour
         rigidbody.velocity = new Vector3(0, Random.value * 2, 0);
     }
 
-    void Update()
+    void FixedUpdate()
     {
-        // The same wind force is applied every frame, so the push grows with frame rate.
+        // The wind force is applied once per physics step, whatever the frame rate.
         rigidbody.AddForceAtPosition(new Vector3(wind, 2, 0), transform.position);
 
         // Weeds past x = 30 are removed so they don't pile up.

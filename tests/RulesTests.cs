@@ -169,7 +169,7 @@ public class RulesTests
         Statistics.Load();
         Assert.Equal(0, Statistics.TotalCoinsCollected);
         Assert.Equal(0, Statistics.currentGoal);
-        Assert.DoesNotContain(Statistics.completeIds, id => id != "");
+        Assert.Empty(Statistics.completeIds);
     }
 
     [Fact]

@@ -20,11 +20,17 @@ public class TerrainTests
         Input.mousePosition = new Vector3(692, 191, 0);
         Scene.Tap("Fire1");
         Assert.Equal(6, path.Count);
+        // A dot deleted in the editor is replaced when the sync toggle is set.
+        FerrDotAnim dots = Scene.Get<FerrDotAnim>("Terrain");
+        Object.DestroyImmediate(Scene.Find("Vert3"));
+        dots.syncChildren = true;
+        Scene.Frames(1);
+        Assert.Equal(6, dots.dotsForAnimation.Count(dot => dot != null));
         Scene.Near(new Vector3(9, 0.49f, 0), path.pathVerts[5]);
         BoxCollider2D box = Scene.Get<BoxCollider2D>("Terrain");
         Scene.Near(new Vector3(0.5f, 0.5f, 0), box.center);
         Scene.Near(new Vector3(17, 1, 0), box.size);
-        Scene.Get<FerrDotAnim>("Terrain").UpdateFromAnimation = true;
+        dots.UpdateFromAnimation = true;
         Scene.Find("Vert1").transform.localPosition = new Vector3(-4, 3, 0);
         Scene.Frames(1);
         Scene.Near(new Vector3(-4, 3, 0), path.pathVerts[1]);

@@ -56,8 +56,8 @@ namespace Achievements
             TotalObjectsDestroyed = progress.totalObjectsDestroyed;
 
             currentGoal = progress.currentGoal;
-            // Split on "," turns an empty stored string into one empty id, not an empty array.
-            completeIds = progress.completeAchievements == null
+            // An empty stored string means no completed ids; Split would turn it into one empty id.
+            completeIds = string.IsNullOrEmpty(progress.completeAchievements)
                 ? new string[0]
                 : progress.completeAchievements.Split(',');
         }
