@@ -31,7 +31,7 @@ public class ObjectWithHp : MonoBehaviour
     /// </summary>
     public virtual void Kill()
     {
-        Statistics.ObjectDestoyed();
+        Statistics.ObjectDestroyed();
         Destroy(gameObject);
     }
 }

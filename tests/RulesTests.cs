@@ -148,7 +148,7 @@ public class RulesTests
         Statistics.TransformCollected();
         for (int i = 0; i < 3; i++)
         {
-            Statistics.ObjectDestoyed();
+            Statistics.ObjectDestroyed();
         }
         Statistics.currentGoal = 4;
         Statistics.completeIds = new[] { "a", "b" };

@@ -38,7 +38,7 @@ namespace          Achievements
 			   
                 new Achievement("Collect_200_coins", "Collect_200_coins_D", "coin", 10, new Condition[]{ new SessionCoinsCollected(200) { prefix = string.Empty, suffix = "coins to collect" } }, new Award[]{new ScoreAward(400)}),
 
-				new Achievement("Collect_2_Transforms","Collect_2_Transforms_D","transform", 10, new Condition[]{new SessionTransfrormsCollected (2) { prefix = string.Empty, suffix = "transformaitions needed" } },new Award[]{new ScoreAward(500)}),
+				new Achievement("Collect_2_Transforms","Collect_2_Transforms_D","transform", 10, new Condition[]{new SessionTransformsCollected (2) { prefix = string.Empty, suffix = "transformaitions needed" } },new Award[]{new ScoreAward(500)}),
 				
 				new Achievement( "Fly_25m_Zeppelin","Fly_25m_Zeppelin_D","zeppelin",10,new Condition[]{new SessionDistanceFliedZeppelin(25){ prefix = string.Empty, suffix = "m remaining as Zeppelin" } }),
 				
@@ -52,7 +52,7 @@ namespace          Achievements
 
 				new Achievement("Destroy_5_Obstacles","Destroy_5_Obstacles_D","kill", 10, new Condition[]{ new SessionObjectsDestroyed(5) { prefix = string.Empty, suffix = "obstacles remaining" } }),
 				
-				new Achievement("Collect_5_Transforms" ,"Collect_5_Transforms_D","transform", 10, new Condition[]{new SessionTransfrormsCollected (5) { prefix = string.Empty, suffix = "transformaitions needed" } }, new Award[]{new ScoreAward(2500)}),
+				new Achievement("Collect_5_Transforms" ,"Collect_5_Transforms_D","transform", 10, new Condition[]{new SessionTransformsCollected (5) { prefix = string.Empty, suffix = "transformaitions needed" } }, new Award[]{new ScoreAward(2500)}),
 				
 				new Achievement("Reach_500m_mark", "Reach_500m_mark_D","run", 10, new Condition[]{new SessionDistanceMoved(500){ prefix = string.Empty, suffix = "m to go" } }, new Award[]{new ScoreAward(1000)}),
 				
@@ -84,7 +84,7 @@ namespace          Achievements
 				
 				new Achievement("Fly_100m_Copter", "Fly_100m_Copter_D","copter",10,new Condition[]{ new SessionDistanceFliedCopter(100){ prefix = string.Empty, suffix = "m remaining as Copter" } }),
 				
-				new Achievement("Collect_10_Transforms","Collect_10_Transforms_D","transform", 10,new Condition[]{new SessionTransfrormsCollected (10) { prefix = string.Empty, suffix = "transformaitions needed" } }, new Award[]{new ScoreAward(10000)}),
+				new Achievement("Collect_10_Transforms","Collect_10_Transforms_D","transform", 10,new Condition[]{new SessionTransformsCollected (10) { prefix = string.Empty, suffix = "transformaitions needed" } }, new Award[]{new ScoreAward(10000)}),
 				
 				new Achievement("Collect_2000_coins","Collect_2000_coins_D","coin",10,new Condition[]{ new SessionCoinsCollected(2000) { prefix = string.Empty, suffix = "coins to collect" } },new Award[]{new ScoreAward(4000)}),
 				
@@ -123,13 +123,13 @@ namespace          Achievements
                 new Achievement("Gather_250000_coins", "250000coins", "coin", 10, new Condition[]{new TotalCoinsCollected(250000)}),
 
                 // TRANSFORMS
-                new Achievement("Gather_1_Transforms", "1Transforms", "transform", 4, new Condition[]{ new TotalTransfrormsCollected(1) }),
-                new Achievement("Gather_15_Transforms", "15Transforms", "transform", 4, new Condition[]{ new TotalTransfrormsCollected(15) }),
-                new Achievement("Gather_50_Transforms", "50Transforms", "transform", 5, new Condition[]{ new TotalTransfrormsCollected(50) }),
-                new Achievement("Gather_100_Transforms", "100Transforms", "transform", 6, new Condition[]{ new TotalTransfrormsCollected(100) }),
-                new Achievement("Gather_200_Transforms", "200Transforms", "transform", 7, new Condition[]{ new TotalTransfrormsCollected(200) }),
-                new Achievement("Gather_500_Transforms", "500Transforms", "transform", 8, new Condition[]{ new TotalTransfrormsCollected(500) }),
-                new Achievement("Gather_1000_Transforms", "1000Transforms", "transform", 9, new Condition[]{ new TotalTransfrormsCollected(1000) }),
+                new Achievement("Gather_1_Transforms", "1Transforms", "transform", 4, new Condition[]{ new TotalTransformsCollected(1) }),
+                new Achievement("Gather_15_Transforms", "15Transforms", "transform", 4, new Condition[]{ new TotalTransformsCollected(15) }),
+                new Achievement("Gather_50_Transforms", "50Transforms", "transform", 5, new Condition[]{ new TotalTransformsCollected(50) }),
+                new Achievement("Gather_100_Transforms", "100Transforms", "transform", 6, new Condition[]{ new TotalTransformsCollected(100) }),
+                new Achievement("Gather_200_Transforms", "200Transforms", "transform", 7, new Condition[]{ new TotalTransformsCollected(200) }),
+                new Achievement("Gather_500_Transforms", "500Transforms", "transform", 8, new Condition[]{ new TotalTransformsCollected(500) }),
+                new Achievement("Gather_1000_Transforms", "1000Transforms", "transform", 9, new Condition[]{ new TotalTransformsCollected(1000) }),
 
                 // ZEPPELINS
                 new Achievement("Fly_100m_Zeppelin", "100mZeppelin", "zeppelin", 4, new Condition[]{new TotalDistanceFliedZeppelin(100)}),
@@ -571,9 +571,9 @@ namespace          Achievements
 	}
 
 
-	public class SessionTransfrormsCollected: AmountCondition
+	public class SessionTransformsCollected: AmountCondition
 	{
-		public SessionTransfrormsCollected(long amount) :base(amount) 
+		public SessionTransformsCollected(long amount) :base(amount) 
 		{
 			type = ConditionType.Transform;
 		}
@@ -586,9 +586,9 @@ namespace          Achievements
 	/// This derives from the session class only to reuse its constructor and type. IsMet and
 	/// GetRemaining are both overridden to read lifetime totals.
 	/// </summary>
-	public class TotalTransfrormsCollected: SessionTransfrormsCollected
+	public class TotalTransformsCollected: SessionTransformsCollected
 	{
-		public TotalTransfrormsCollected(long amount) :base(amount) 
+		public TotalTransformsCollected(long amount) :base(amount) 
 		{
 			type = ConditionType.Transform;
 		}

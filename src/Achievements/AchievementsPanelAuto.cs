@@ -194,7 +194,7 @@ namespace Achievements
             AchievementSystem.CheckCondition(ConditionType.Distance);
         }
 
-        public static void ObjectDestoyed()
+        public static void ObjectDestroyed()
         {
             sessionStats.objectsDestroyed++;
             TotalObjectsDestroyed++;
