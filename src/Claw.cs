@@ -29,8 +29,8 @@ public class Claw : ObjectWithHp
 
         // Example: hp 10, damage 5 and four damage objects show the first two; the last one is
         // never shown by this formula.
-        float hpk = (float)damage / (float)hp;
-        int len = Math.Min(damageObjects.Length - 1, (int)(damageObjects.Length * hpk));
+        float damageShare = (float)damage / (float)hp;
+        int len = Math.Min(damageObjects.Length - 1, (int)(damageObjects.Length * damageShare));
         for (int i = 0; i < len; i++)
         {
             var d = damageObjects[i];

@@ -290,25 +290,25 @@ public class GameLogic : MonoBehaviour
             // but its height stays the same.
             float offsetY = UnityEngine.Random.Range(-1.7f, 1.7f);
 
-            GameObject bts = Instantiate(stalagmitePrefabs[bottom]) as GameObject;
-            bts.tag = "Bottom";
+            GameObject stalagmite = Instantiate(stalagmitePrefabs[bottom]) as GameObject;
+            stalagmite.tag = "Bottom";
 
-            var toff = new Vector3(stalaktiteSpawn.transform.position.x,
+            var bottomPosition = new Vector3(stalaktiteSpawn.transform.position.x,
                                    stalaktiteSpawn.transform.position.y + offsetY, stalaktiteSpawn.transform.position.z);
-            bts.transform.position = toff;
+            stalagmite.transform.position = bottomPosition;
 
-            this.Stalaktites.Add(bts);
+            this.Stalaktites.Add(stalagmite);
 
             // Next pair comes after initialSpawnTime plus or minus one second.
             spawnTime = this.initialSpawnTime + UnityEngine.Random.Range(-1f, 1f);
             this.nextStalaktiteSpawn = Time.time + spawnTime;
 
-            GameObject ts = Instantiate(stalaktitesPrefabs[top]) as GameObject;
+            GameObject stalaktite = Instantiate(stalaktitesPrefabs[top]) as GameObject;
 
-            var off = new Vector3(stalaktiteSpawn.transform.position.x,
+            var topPosition = new Vector3(stalaktiteSpawn.transform.position.x,
                                   stalaktiteSpawn.transform.position.y + offsetY + 7f, stalaktiteSpawn.transform.position.z);
-            ts.transform.position = off;
-            this.Stalaktites.Add(ts);
+            stalaktite.transform.position = topPosition;
+            this.Stalaktites.Add(stalaktite);
             this.nextStalaktiteSpawn = Time.time + spawnTime;
         }
     }

@@ -63,7 +63,7 @@ public class GameLogicFly : MonoBehaviour
     /// Replaces whatever the controller's AudioSource is playing and loops the new clip; does
     /// nothing before Awake has set the instance.
     /// </summary>
-    public static void PlayMusic(AudioClip music, float f)
+    public static void PlayMusic(AudioClip music, float volume)
     {
         if (instance != null)
         {
@@ -77,7 +77,7 @@ public class GameLogicFly : MonoBehaviour
             source.Stop();
             source.clip = music;
             source.loop = true;
-            source.volume = f;
+            source.volume = volume;
             source.Play();
         }
     }
@@ -273,34 +273,34 @@ public class GameLogicFly : MonoBehaviour
         // Obstacles appear 20 units ahead of the hero at the stalactite spawn height.
         Vector3 position = new Vector3(currentHero.transform.position.x + 20, stalaktiteSpawn.transform.position.y);
 
-        List<GameObject> prefabMap = null;
+        List<GameObject> prefabs = null;
 
         // Выбираем набор препятствий по типу текущего героя
         if (The.heroChanger.heroType == HeroType.Copter)
         {
-            prefabMap = copterObstaclePrefabs;
+            prefabs = copterObstaclePrefabs;
         }
         else if (The.heroChanger.heroType == HeroType.Zeppelin)
         {
-            prefabMap = zeppelinObstaclePrefabs;
+            prefabs = zeppelinObstaclePrefabs;
         }
         else
         {
-            prefabMap = jetpackObstaclePrefabs;
+            prefabs = jetpackObstaclePrefabs;
         }
 
         // Only the first distance/obstacleIteration prefabs are eligible, so harder obstacles
         // unlock with distance; e.g. at distance 35 with iteration 10 the first 3 can spawn. Below
         // one iteration the bound is 0 and Random.Range(0, 0) returns 0, so the first prefab is
         // used.
-        int maxObstacleType = Math.Min(prefabMap.Count, (int)distance / obstacleIteration);
-        GameObject prefab = prefabMap[UnityEngine.Random.Range(0, maxObstacleType)];
+        int maxObstacleType = Math.Min(prefabs.Count, (int)distance / obstacleIteration);
+        GameObject prefab = prefabs[UnityEngine.Random.Range(0, maxObstacleType)];
 
         GameObject o = (GameObject)Instantiate(prefab);
-        Obstacle ptr = o.GetComponent<Obstacle>();
+        Obstacle obstacle = o.GetComponent<Obstacle>();
 
         // задаем позицию препятствия
-        ptr.ManualStart(position);
+        obstacle.ManualStart(position);
     }
 
     /// <summary>
