@@ -27,7 +27,7 @@ public class GiveAmmo : DynamicObject
             var emitter = Instantiate(flashPrefab) as GameObject;
             emitter.transform.parent = Camera.main.transform;
             // Places the flash half a unit in front of the camera so it is drawn over the scene.
-            emitter.transform.localPosition = Vector3.zero + (Vector3.forward * .5f);
+            emitter.transform.localPosition = Vector3.forward * .5f;
             emitter.transform.localScale = Vector3.one;
             emitter.transform.rotation = Quaternion.identity;
         }

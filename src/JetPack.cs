@@ -49,7 +49,7 @@ public class JetPack : Hero
     {
         base.Start();
         animator = GetComponent<MobAnimator>();
-        audioSource = Camera.main.camera.GetComponent<AudioSource>();
+        audioSource = Camera.main.GetComponent<AudioSource>();
         animator.ManualStart(null);
     }
 
@@ -88,7 +88,7 @@ public class JetPack : Hero
         audioSource.PlayOneShot(clip);
         
         // Waits 3.5 s so the death animation plays before a revive or the scene reload.
-        yield return new WaitForSeconds(5f - 1.5f);
+        yield return new WaitForSeconds(3.5f);
 
         dead = false;
         The.gameLogicFly.Crash();

@@ -77,7 +77,7 @@ public class Progress
 		ret.totalObjectsDestroyed = source.GetLong("totalObjectsDestroyed");
 		PintHelper.PopMemberName();
 		PintHelper.PushMemberName("completeAchievements");
-		ret.completeAchievements = (string)source.GetString("completeAchievements");
+		ret.completeAchievements = source.GetString("completeAchievements");
 		PintHelper.PopMemberName();
 		return ret;
 	}

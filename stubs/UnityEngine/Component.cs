@@ -36,7 +36,6 @@ namespace UnityEngine
 
         // Unity 4's shortcuts to the object's components.
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
         public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
         public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
